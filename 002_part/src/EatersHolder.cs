@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EatersHolder : MonoBehaviour {
+
+	public EatersModel[] eaters;
+
+}
