@@ -173,6 +173,7 @@ public class MyIAPManager : MonoBehaviour, IStoreListener
 				// The first phase of restoration. If no more responses are received on ProcessPurchase then 
 				// no purchases are available to be restored.
 				Debug.Log ("RestorePurchases continuing: " + result + ". If no further messages, no purchases available to restore.");
+				purchaseListener.OnPurchaseRestoreResult (result);
 			});
 		}
 		// Otherwise ...

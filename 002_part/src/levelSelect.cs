@@ -366,4 +366,12 @@ public class levelSelect : MonoBehaviour, PurchaseInterface {
 		StartCoroutine(disappear(premiumUi));
 		Destroy(purchaseDialog, 1.5f);
 	}
+
+	public void OnPurchaseRestoreResult(bool success)
+	{
+		if (success)
+		{
+			OnRestoreSucsess();
+		}
+	}
 }
