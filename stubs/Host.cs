@@ -107,7 +107,7 @@ namespace UnityEngine
 				if (r == null || !r.enabled) continue;
 				TextMesh t = o.GetComponent<TextMesh>();
 				SpriteRenderer s = r as SpriteRenderer;
-				text.Append(o.name + " " + o.transform.position + (t != null ? " \"" + t.text + "\"" : "")
+				text.Append(o.name + " " + o.transform.position + (t != null ? " \"" + t.text + "\"" + (t.color != Color.white ? " " + t.color : "") : "")
 					+ (s != null && s.sprite != null ? " [" + s.sprite.name + "]" : "") + "\n");
 			}
 			foreach (string g in gui) text.Append(g + "\n");
@@ -193,7 +193,7 @@ namespace UnityEngine
 		{
 			obj.destroyed = true;
 			GameObject go = obj as GameObject;
-			if (go == null) return;
+			if (ReferenceEquals(go, null)) return;
 			objects.Remove(go);
 			foreach (Transform child in go.transform) Kill(child.gameObject);
 			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -10,19 +12,23 @@ using Xunit;
 // Each test starts like a fresh run of the program, and fails if a script threw.
 public abstract class Play : IDisposable
 {
-	static bool registered;
+	static Dictionary<FieldInfo, object> initial;
 	readonly int errors;
 
 	protected Play()
 	{
-		if (!registered) Scenes.Register();
-		registered = true;
-		foreach (Type type in typeof(levelSelect).Assembly.GetTypes().Where(t => t.TypeInitializer != null || t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any()))
+		if (initial == null)
 		{
-			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
-				field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+			Scenes.Register();
+			initial = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(levelSelect).Assembly.GetTypes())
+			{
+				RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
+					initial[field] = field.GetValue(null);
+			}
 		}
+		foreach (KeyValuePair<FieldInfo, object> field in initial) field.Key.SetValue(null, field.Value);
 		PlayerPrefs.DeleteAll();
 		StandInStore.Approve(false);
 		errors = Host.errors;
