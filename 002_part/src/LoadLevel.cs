@@ -18,7 +18,9 @@ public class LoadLevel : MonoBehaviour {
 		progress = GameObject.Find ("Progress").GetComponent<TextMesh> ();
 
 		Debug.Log (" start");
-		SceneManager.LoadSceneAsync (getLevel());
+		asyncLoad = SceneManager.LoadSceneAsync (getLevel());
+		asyncLoad.allowSceneActivation = false;
+		StartCoroutine (launchLevel ());
 	}
 	
 	// Update is called once per frame
