@@ -54,4 +54,29 @@ public abstract class Play : IDisposable
 	{
 		Assert.True(Host.Click(name), name + " is not shown");
 	}
+
+	protected static WayPointKeeper Keeper { get { return Find<WayPointKeeper>("PlayerRoute"); } }
+
+	protected static GameVariables Variables { get { return Find<GameVariables>("gm"); } }
+
+	// Plays as a player would: shoots each zombie that stands, reloads when empty, until the
+	// camera heads for waypoint `index`.
+	protected static void RideTo(int index)
+	{
+		for (int i = 0; i < 20000 && Keeper.index < index; i++)
+		{
+			GameObject zombie = GameObject.FindGameObjectsWithTag("Enemy").FirstOrDefault(z => z.GetComponent<ZombieBehavior>().health > 0);
+			if (zombie != null && Variables.bullets == 0) Host.Key("a");
+			else if (zombie != null) Click(zombie.name);
+			else Host.Frames(Host.step);
+		}
+		Assert.Equal(index, Keeper.index);
+	}
+
+	// Waits, without shooting, until the game-over menu shows.
+	protected static void WaitForGameOver()
+	{
+		for (int i = 0; i < 3000 && !(Find<PlayerHealth>("Player").die && Find<Collider>("Exit").enabled); i++) Host.Frames(Host.step);
+		Assert.True(Shown("Exit"));
+	}
 }

@@ -53,7 +53,7 @@ public class PauseScript : MonoBehaviour
                 if (hit.transform.gameObject.name == "resume")
                 {
                     click.Play();
-                    unPause();
+                    pauseProcessing();
                 }
 
                 if (hit.transform.gameObject.name == "quit")
@@ -99,7 +99,7 @@ public class PauseScript : MonoBehaviour
                 {
                     click.Play();
                     StartCoroutine(disappear(restartMenu));
-                    unPause();
+                    pauseProcessing();
                     // Restart has no scene reload; play resumes from the last checkpoint that
                     // MovingData holds.
                     GameObject.Find("Main Camera").GetComponent<MovingData>().startFromLastCheckpoint();

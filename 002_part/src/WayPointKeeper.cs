@@ -14,9 +14,6 @@ public class WayPointKeeper : MonoBehaviour {
     void Awake()
     {
         eaters = GameObject.Find("EatersModelsHolder").GetComponent<EatersHolder>().eaters;
-        // Each load clears the saved checkpoint, so it only persists within a session between
-        // restarts.
-        PlayerPrefs.DeleteKey(levelName);
         foreach (MovingModel mm in array)
         {
             try
