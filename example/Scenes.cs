@@ -206,16 +206,16 @@ public static class Scenes
 		new GameObject("ClickSound").AddComponent<AudioSource>();
 		Picture("Shake Icon", corner + new Vector3(-2, -3.5f, 0), "MainUI");
 		Label("Shake Text", "Shake!", corner + new Vector3(0, -3.5f, 0), "MainUI");
-		GameObject restartCheckpoint = Button("Restart Checkpoint", "Restart from checkpoint", corner + new Vector3(-4, -2, 0), "MainUI");
+		GameObject restartCheckpoint = Button("Restart Checkpoint", "Restart from checkpoint", corner + new Vector3(-4, 2.5f, 0), "MainUI");
 		restartCheckpoint.AddComponent<RestartFromCheckpoint>();
-		GameObject restartLevel = Button("Restart Level", "Restart level", corner + new Vector3(0, -2, 0), "MainUI");
+		GameObject restartLevel = Button("Restart Level", "Restart level", corner + new Vector3(-2, 2.5f, 0), "MainUI");
 		restartLevel.AddComponent<RestartLevelScript>();
-		GameObject exit = Button("Exit", "Exit", corner + new Vector3(4, -2, 0), "MainUI");
+		GameObject exit = Button("Exit", "Exit", corner + new Vector3(2, 2.5f, 0), "MainUI");
 		exit.AddComponent<ExitToMenuScript>();
-		health.gameOverMenu = new[] { Label("Game Over", "Game over", corner + new Vector3(-4, 3, 0), "MainUI"), restartCheckpoint, restartLevel, exit };
-		GameObject wonExit = Button("Won Exit", "Exit", corner + new Vector3(4, -3.5f, 0), "MainUI");
+		health.gameOverMenu = new[] { Label("Game Over", "Game over", corner + new Vector3(-3, 3.5f, 0), "MainUI"), restartCheckpoint, restartLevel, exit };
+		GameObject wonExit = Button("Won Exit", "Exit", corner + new Vector3(4, 2.5f, 0), "MainUI");
 		wonExit.AddComponent<ExitToMenuScript>();
-		health.gameWonMenu = new[] { Label("Game Won", "You made it", corner + new Vector3(4, 3, 0), "MainUI"), wonExit };
+		health.gameWonMenu = new[] { Label("Game Won", "You made it", corner + new Vector3(3, 3.5f, 0), "MainUI"), wonExit };
 
 		GameObject knife = Make("knife", Vector3.zero, "Projectile");
 		knife.AddComponent<MeshRenderer>();
@@ -235,7 +235,7 @@ public static class Scenes
 		for (int k = 0; k < 230; k++)
 			keeper.array.Add(Make("Waypoint " + k, new Vector3(0, 1.6f, k * spacing), "Player Waypoint", route.transform).AddComponent<MovingModel>());
 		Spawn(keeper.array[1], 1, walker, -1, 9, 3);
-		Spawn(keeper.array[2], 2, shooter, 1, 9, 5);
+		Spawn(keeper.array[2], 2, shooter, 1, 6, 6);
 		Spawn(keeper.array[3], 3, walker, 0, 4, 3, true);
 		Spawn(keeper.array[5], 5, eater, 0, 6, 2);
 		keeper.array[7].isCinematic = true;
@@ -252,6 +252,7 @@ public static class Scenes
 		for (int i = 0; i < 3; i++) extra.AddComponent<AudioSource>();
 		Picture("Crows", new Vector3(0, 8, 40)).AddComponent<Animation>();
 		Picture("Mia1", new Vector3(2, 1, 55));
+		Make("ground", new Vector3(0, -0.5f, 30)).AddComponent<BoxCollider>().size = new Vector3(100, 1, 200);
 		GameObject barrel = Make("barrel", new Vector3(-2.5f, 0.5f, 7), "Stuff");
 		barrel.AddComponent<MeshRenderer>();
 		barrel.AddComponent<BoxCollider>();

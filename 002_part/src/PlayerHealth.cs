@@ -72,17 +72,17 @@ public class PlayerHealth : MonoBehaviour {
         loss.transform.parent = orthoCamera.transform;
         loss.transform.localPosition = new Vector3(0, 0, 1);
         // Health can go below zero after more hits. updateHearts handles that by only hiding a
-        // heart while health is above 0.
+        // heart while health is 0 or more.
         gameVariables.health--;
         updateHearts();
 	}
 	
 	void updateHearts(){
         Debug.Log("now gameVariables.health=" + gameVariables.health + " hearts.ln=" + hearts.Length);
-		if (gameVariables.health > 0){
-            // Heart at index health-1 hides. With 5 hearts and health now 3, hearts[2] hides,
-            // leaving indexes 0 and 1 shown.
-            hearts[gameVariables.health - 1].GetComponent<SpriteRenderer>().enabled = false;
+		if (gameVariables.health >= 0){
+            // Heart at index health hides. With 5 hearts and health now 3, hearts[3] hides,
+            // leaving indexes 0 to 2 shown.
+            hearts[gameVariables.health].GetComponent<SpriteRenderer>().enabled = false;
 		}  
 		if (gameVariables.health <= 0 && !die) {
 			die = true;
