@@ -182,6 +182,31 @@ public static class Scenes
 		gm.AddComponent<UiChanger>();
 		gm.AddComponent<GameHardSetup>();
 		Gun(gm.AddComponent<ShootControl>(), ui);
+		GameObject knife = Make("knife", Vector3.zero, "Projectile");
+		knife.AddComponent<MeshRenderer>();
+		knife.AddComponent<BoxCollider>();
+		knife.AddComponent<AudioSource>();
+		knife.AddComponent<Projectile>();
+		Host.Prefab(knife, true);
+		GameObject walker = Zombie("walker", ZombieType.Type.Walker);
+		GameObject shooter = Zombie("shooter", ZombieType.Type.Shooter);
+		GameObject eater = Zombie("Yaku", ZombieType.Type.Eater);
+
+		GameObject route = new GameObject("PlayerRoute");
+		WayPointKeeper keeper = route.AddComponent<WayPointKeeper>();
+		keeper.levelName = "sovhoz";
+		keeper.checkpoints = new List<int> { 0, 4 };
+		keeper.array = new List<MovingModel>();
+		for (int k = 0; k < 230; k++)
+			keeper.array.Add(Make("Waypoint " + k, new Vector3(0, 1.6f, k * spacing), "Player Waypoint", route.transform).AddComponent<MovingModel>());
+		Spawn(keeper.array[1], 1, walker, -1, 9, 3);
+		Spawn(keeper.array[2], 2, shooter, 1, 6, 6);
+		Spawn(keeper.array[3], 3, walker, 0, 4, 3, true);
+		Spawn(keeper.array[5], 5, eater, 0, 6, 2);
+		keeper.array[7].isCinematic = true;
+		keeper.array[7].cinematicPhrase = "Sovhoz. Morning.";
+		keeper.array[229].pause = 1e6f;
+
 		Camera main = MakeCamera("Main Camera", new Vector3(0, 1.6f, 0), false, 0, "MainCamera");
 		main.gameObject.AddComponent<MovingData>();
 		main.gameObject.AddComponent<AudioSource>().Play();
@@ -216,31 +241,6 @@ public static class Scenes
 		GameObject wonExit = Button("Won Exit", "Exit", corner + new Vector3(4, 2.5f, 0), "MainUI");
 		wonExit.AddComponent<ExitToMenuScript>();
 		health.gameWonMenu = new[] { Label("Game Won", "You made it", corner + new Vector3(3, 3.5f, 0), "MainUI"), wonExit };
-
-		GameObject knife = Make("knife", Vector3.zero, "Projectile");
-		knife.AddComponent<MeshRenderer>();
-		knife.AddComponent<BoxCollider>();
-		knife.AddComponent<AudioSource>();
-		knife.AddComponent<Projectile>();
-		Host.Prefab(knife, true);
-		GameObject walker = Zombie("walker", ZombieType.Type.Walker);
-		GameObject shooter = Zombie("shooter", ZombieType.Type.Shooter);
-		GameObject eater = Zombie("Yaku", ZombieType.Type.Eater);
-
-		GameObject route = new GameObject("PlayerRoute");
-		WayPointKeeper keeper = route.AddComponent<WayPointKeeper>();
-		keeper.levelName = "sovhoz";
-		keeper.checkpoints = new List<int> { 0, 4 };
-		keeper.array = new List<MovingModel>();
-		for (int k = 0; k < 230; k++)
-			keeper.array.Add(Make("Waypoint " + k, new Vector3(0, 1.6f, k * spacing), "Player Waypoint", route.transform).AddComponent<MovingModel>());
-		Spawn(keeper.array[1], 1, walker, -1, 9, 3);
-		Spawn(keeper.array[2], 2, shooter, 1, 6, 6);
-		Spawn(keeper.array[3], 3, walker, 0, 4, 3, true);
-		Spawn(keeper.array[5], 5, eater, 0, 6, 2);
-		keeper.array[7].isCinematic = true;
-		keeper.array[7].cinematicPhrase = "Sovhoz. Morning.";
-		keeper.array[229].pause = 1e6f;
 
 		EatersModel model = Make("EatersModel", Vector3.zero).AddComponent<EatersModel>();
 		model.index = 5;

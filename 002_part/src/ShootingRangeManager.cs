@@ -13,9 +13,8 @@ public class ShootingRangeManager : MonoBehaviour {
 		ticker += Time.deltaTime;
 
 		GameObject[] objects = GameObject.FindGameObjectsWithTag("Enemy");
-		// One more target is allowed for every minute that passes, starting from 2. The cast binds
-		// to ticker before the division.
-		if (objects.Length < 2+(int) ticker / 60f)
+		// One more target is allowed for every minute that passes, starting from 2.
+		if (objects.Length < 2+(int) (ticker / 60f))
 			spawn();
 	}
 	
