@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static int height { get { return 720; } }
 	}
 
-	public enum RuntimePlatform { OSXPlayer, WindowsPlayer, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { OSXPlayer, IPhonePlayer, LinuxPlayer }
 
 	public static class Application
 	{
@@ -68,7 +68,6 @@ namespace UnityEngine
 
 	public static class RenderSettings
 	{
-		public static bool fog;
 		public static Color fogColor = new Color(0.5f, 0.5f, 0.5f);
 		public static float fogDensity = 0.05f;
 	}

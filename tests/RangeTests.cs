@@ -33,7 +33,7 @@ public class RangeTests : Play
 		Assert.True(target.GetComponent<Animation>().IsPlaying("target_out"));
 		Assert.InRange(ShootingRangeScore.score, 340, 360);
 		Host.Frames(0.2f);
-		Assert.Null(GameObject.Find(target.name));
+		Assert.True(target == null);
 		Assert.Equal(ShootingRangeScore.score.ToString(), Find<TextMesh>("score").text);
 	}
 
