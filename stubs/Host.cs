@@ -138,10 +138,13 @@ namespace UnityEngine
 			RaycastHit hit;
 			if (Input.clicked)
 			{
-				Camera cam = Cameras().FirstOrDefault(c => Physics.Raycast(c.ScreenPointToRay(Input.mousePosition), out hit));
-				if (cam != null && Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit))
+				foreach (Camera cam in Cameras())
+				{
+					if (!Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit)) continue;
 					foreach (MonoBehaviour mb in hit.transform.GetComponents<MonoBehaviour>().Where(b => b.enabled))
 						Call(mb, "OnMouseDown");
+					break;
+				}
 			}
 			foreach (MonoBehaviour mb in Behaviours().Where(b => b.enabled && !b.started))
 			{
