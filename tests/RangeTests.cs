@@ -6,6 +6,16 @@ public class RangeTests : Play
 {
 	static GameObject[] Targets { get { return GameObject.FindGameObjectsWithTag("Enemy"); } }
 
+	// Spawns are random and a shot target goes 0.1 s later, so this waits frame by frame until one is up.
+	static GameObject Target
+	{
+		get
+		{
+			for (int i = 0; i < 50 && Targets.Length == 0; i++) Host.Frames(Host.step);
+			return Targets[0];
+		}
+	}
+
 	[Fact]
 	public void TwoDistinctTargetsUpAndOneMoreAfterAMinute()
 	{
@@ -27,7 +37,7 @@ public class RangeTests : Play
 	{
 		Host.Start("range");
 		Host.Frames(1.5f);
-		GameObject target = Targets[0];
+		GameObject target = Target;
 		Click(target.name);
 		Assert.True(Find<AudioSource>("metalBam").isPlaying);
 		Assert.True(target.GetComponent<Animation>().IsPlaying("target_out"));
@@ -42,7 +52,7 @@ public class RangeTests : Play
 	{
 		Host.Start("range");
 		Host.Frames(5.2f);
-		Click(Targets[0].name);
+		Click(Target.name);
 		Assert.Equal(10, ShootingRangeScore.score);
 	}
 
@@ -51,15 +61,15 @@ public class RangeTests : Play
 	{
 		Host.Start("range");
 		Host.Frames(0.5f);
-		for (int i = 0; i < 6; i++) Click(Targets[0].name);
+		for (int i = 0; i < 6; i++) Click(Target.name);
 		Assert.Equal(0, Variables.bullets);
 		Assert.False(Find<Animation>("shakeSign").isPlaying);
-		Click(Targets[0].name);
+		Click(Target.name);
 		Assert.True(Find<Animation>("shakeSign").isPlaying);
 		Host.Tilt(0.5f);
 		Host.Tilt(-0.5f);
 		Assert.Equal(6, Variables.bullets);
-		Click(Targets[0].name);
+		Click(Target.name);
 		Host.Key("a");
 		Assert.Equal(6, Variables.bullets);
 	}

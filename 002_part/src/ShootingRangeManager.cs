@@ -46,7 +46,7 @@ public class ShootingRangeManager : MonoBehaviour {
 				if (o1.name == o2.name && o1 != o2){
 					Destroy (o2);
 					Debug.Log("destrooooy");
-					break;
+					return;
 				}
 			}
 		}
