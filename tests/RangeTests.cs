@@ -32,6 +32,22 @@ public class RangeTests : Play
 		Assert.Equal(3, Targets.Select(t => t.name).Distinct().Count());
 	}
 
+	// A respawn repeats the standing target one time in four, so forty rounds all but surely meet one.
+	[Fact]
+	public void ARepeatedSpawnLeavesTheStandingTargetUp()
+	{
+		Host.Start("range");
+		for (int i = 0; i < 40; i++)
+		{
+			for (int k = 0; k < 50 && Targets.Length < 2; k++) Host.Frames(Host.step);
+			GameObject[] up = Targets;
+			if (Variables.bullets == 0) Host.Key("a");
+			Click(up[0].name);
+			Host.Frames(0.2f);
+			Assert.True(up[1] != null);
+		}
+	}
+
 	[Fact]
 	public void HitPlaysBamAndOutAndScores()
 	{
