@@ -150,17 +150,19 @@ public class CombatTests : Play
 	}
 
 	[Fact]
-	public void ShakesSpreadPastTheWindowDoNotFreeThePlayer()
+	public void AGapPastTheTimeoutResetsTheShakesButSteadyShakesFreeThePlayer()
 	{
 		Host.Start("sovhoz");
 		Grabbed();
+		Host.Key("a");
+		Host.Frames(1);
 		for (int i = 0; i < 4; i++)
 		{
 			Host.Key("a");
 			Host.Frames(0.38f);
 		}
 		Assert.True(UiChanger.isEaten);
-		for (int i = 0; i < 4; i++) Host.Key("a");
+		Host.Key("a");
 		Assert.False(UiChanger.isEaten);
 	}
 

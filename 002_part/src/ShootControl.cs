@@ -183,6 +183,7 @@ public class ShootControl : MonoBehaviour {
 			}
 				
 			Debug.Log ("трясём");
+			lastTimeShook = Time.time;
 			shakesCount++;
 
 			if (shakesCount >= SHAKES_NEEDED_TO_MAKE) {
