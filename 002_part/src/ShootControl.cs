@@ -44,7 +44,7 @@ public class ShootControl : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {  
 	  
-		if (Input.GetKey("a"))
+		if (Input.GetKeyDown(KeyCode.A))
 			reload();
 
 	    shakeDetection();

@@ -25,7 +25,7 @@ public class ShootingRangeShootControl : ShootControl
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetKey("a"))
+        if (Input.GetKeyDown(KeyCode.A))
             reload();
 
         shakeDetection();
