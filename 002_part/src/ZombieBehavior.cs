@@ -270,7 +270,7 @@ public class ZombieBehavior : MonoBehaviour {
         if (anim.GetCurrentAnimatorStateInfo(0).nameHash == hash.hitState)
         {
             isHitting = false;
-            yield return false;
+            yield break;
         }
 
         if (anim.GetCurrentAnimatorStateInfo(0).nameHash != hash.deadState)
