@@ -295,7 +295,7 @@ public class ZombieBehavior : MonoBehaviour {
 		{
 			yield return new WaitForSeconds(percent);
 			// Dying time counts only unpaused frames.
-			if (anim.speed != 0){ i+=Time.deltaTime; }
+			if (anim.speed != 0){ i+=percent; }
 		}
 		Destroy (gameObject);
 	}
