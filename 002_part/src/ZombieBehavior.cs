@@ -190,8 +190,8 @@ public class ZombieBehavior : MonoBehaviour {
             Camera.main.transform.rotation = Quaternion.RotateTowards(Camera.main.transform.rotation, targetRot, 150f * Time.deltaTime);
             Camera.main.transform.position = Vector3.MoveTowards(Camera.main.transform.position, pos, 150f * Time.deltaTime);
             yield return new WaitForSeconds(0.01f);
-            // Stops once within 1 degree, then snaps exactly to the target.
-            if (Quaternion.Angle(Camera.main.transform.rotation, targetRot) < 1)
+            // Stops once at the position and within 1 degree, then snaps exactly to the rotation.
+            if (Quaternion.Angle(Camera.main.transform.rotation, targetRot) < 1 && Camera.main.transform.position == pos)
             {
                 reach = true;
             }
