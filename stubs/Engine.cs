@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's static services: Time, Input, Screen, Application, PlayerPrefs
-// (in memory), QualitySettings, RenderSettings, LayerMask, Debug, GUI, Resources, SceneManager.
+// (in memory), QualitySettings, RenderSettings, LayerMask, Debug, GUI, Event, Resources, SceneManager.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -123,6 +123,15 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text) { Host.gui.Add("label: " + text); }
 		public static void Box(Rect position, string text, GUIStyle style = null) { Host.gui.Add("box: " + text); }
+	}
+
+	public enum EventType { Repaint }
+
+	// The host calls OnGUI once a frame, for its repaint.
+	public class Event
+	{
+		public static Event current = new Event();
+		public EventType type { get { return EventType.Repaint; } }
 	}
 
 	public static class Resources

@@ -154,7 +154,7 @@ public class MovingData : MonoBehaviour {
 		initStyles ();
 
 		if (cinematicUpdate) {
-			cinematicLength -= Time.fixedDeltaTime;
+			if (Event.current.type == EventType.Repaint) cinematicLength -= Time.deltaTime;
 
 			if (cinematicLength <= 0) {
 				cinematicUpdate = false;
