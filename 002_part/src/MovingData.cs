@@ -174,7 +174,7 @@ public class MovingData : MonoBehaviour {
 			currentStyle.normal.background = MakeTex (2, 2, Color.black);
 			currentStyle.alignment = TextAnchor.UpperCenter;
 			currentStyle.fontSize = 40;
-			currentStyle.font = (Font)Resources.Load ("MyriadPro-Cond.otf");
+			currentStyle.font = (Font)Resources.Load ("MyriadPro-Cond");
 		}
 
 	}
