@@ -158,7 +158,7 @@ public class PauseScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Fades each object in from alpha 0 in steps of 0.1, one step per frame (a zero-second wait),
+	/// Fades each object in up to alpha 1 in steps of 0.1, one step per frame (a zero-second wait),
 	/// so about ten frames per object. Objects are handled one after another, and the collider
 	/// comes on only after the fade ends.
 	/// </summary>
@@ -170,12 +170,13 @@ public class PauseScript : MonoBehaviour
 				obj.GetComponent<Renderer> ().enabled =true;
 				float alpha = 0;
 				while (alpha<1) {
-				
+					alpha = Mathf.Clamp01(alpha + 0.1f);
 					if (obj.GetComponent<MeshRenderer>()!=null){
 						obj.GetComponent<MeshRenderer>().material.color = new Color(obj.GetComponent<MeshRenderer>().material.color.r, obj.GetComponent<MeshRenderer>().material.color.g, obj.GetComponent<MeshRenderer>().material.color.b, alpha);
 					}
 					yield return new WaitForSeconds (0.0f);
-					alpha+=0.1f;
+					// A disappear that hid the object meanwhile is newer: this fade stops there.
+					if (!obj.GetComponent<Renderer>().enabled) yield break;
 				}
 			}
 			if (obj.GetComponent<Collider>()!=null){
