@@ -118,13 +118,12 @@ public class PlayerHealth : MonoBehaviour {
                 float alpha = 0;
                 while (alpha < 1)
                 {
-
+                    alpha = Mathf.Clamp01(alpha + 0.1f);
                     if (obj.GetComponent<MeshRenderer>() != null)
                     {
                         obj.GetComponent<MeshRenderer>().material.color = new Color(obj.GetComponent<MeshRenderer>().material.color.r, obj.GetComponent<MeshRenderer>().material.color.g, obj.GetComponent<MeshRenderer>().material.color.b, alpha);
                     }
                     yield return new WaitForSeconds(0.0f);
-                    alpha += 0.1f;
                 }
             }
             if (obj.GetComponent<Collider>() != null)

@@ -264,12 +264,12 @@ public class levelSelect : MonoBehaviour, PurchaseInterface {
 				float alpha = 0f;
 				while (alpha < 1f)
 				{
+					alpha = Mathf.Clamp01(alpha + 0.1f);
 					if (obj.GetComponent<MeshRenderer>() != null)
 					{
 						obj.GetComponent<MeshRenderer>().material.color = new Color(obj.GetComponent<MeshRenderer>().material.color.r, obj.GetComponent<MeshRenderer>().material.color.g, obj.GetComponent<MeshRenderer>().material.color.b, alpha);
 					}
 					yield return new WaitForSeconds(0.02f);
-					alpha += 0.1f;
 				}
 			}
 			if (obj.GetComponent<Collider>() != null)
