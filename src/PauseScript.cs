@@ -26,7 +26,7 @@ public class PauseScript : MonoBehaviour
         StartCoroutine(disappear(restartMenu));
 	    // Places this object near the top-left corner in world space: one twenty-fifth of the
 	    // width in, one fifteenth of the height down, at depth 1 in front of the ortho camera.
-	    transform.position = orthoCamera.ScreenToWorldPoint(new Vector3((new Vector3(Screen.width / 25, 0, 0)).x, (new Vector3(0, Screen.height-Screen.height/15f, 0)).y, 1));
+	    transform.position = orthoCamera.ScreenToWorldPoint(new Vector3(Screen.width / 25, Screen.height-Screen.height/15f, 1));
 	}
 	
 	void Update () 

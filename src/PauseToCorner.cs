@@ -10,7 +10,6 @@ public class PauseToCorner : MonoBehaviour {
 		float width = Screen.width;
 		float height = Screen.height;
 
-		Vector3 worldPointWidth = new Vector3 (new Vector3(width/14,0,0).x, new Vector3(0,height - height/8,0).y, 1f);
-		transform.position = orthoCamera.ScreenToWorldPoint (worldPointWidth);
+		transform.position = orthoCamera.ScreenToWorldPoint (new Vector3 (width/14, height - height/8, 1f));
 	}
 }

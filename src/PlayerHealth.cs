@@ -35,7 +35,7 @@ public class PlayerHealth : MonoBehaviour {
 			// Five hearts sit along the top right: heart i is (5-i) twentieths of the width in
 			// from the right edge and one tenth of the height down. With width 1000, heart 0 is at
 			// x=750 and heart 4 at x=950.
-			hearts[i].transform.position = orthoCamera.ScreenToWorldPoint(new Vector3((new Vector3(width - (5-i)*(width/20), 0, 0)).x, (new Vector3(0, height-height/10, 0)).y, 1));
+			hearts[i].transform.position = orthoCamera.ScreenToWorldPoint(new Vector3(width - (5-i)*(width/20), height-height/10, 1));
 			hearts[i].GetComponent<Animation>().Play("heartbeat");
 		}
 	}

@@ -38,7 +38,7 @@ public class ShootControl : MonoBehaviour {
         gunBarell.transform.parent = orthoCamera.transform;
         // The gun barrel sits one fourteenth of the width in from the right edge and one eighth of
         // the height up from the bottom.
-        gunBarell.transform.position = orthoCamera.ScreenToWorldPoint(new Vector3((new Vector3(width - width / 14, 0, 0)).x, (new Vector3(0, height / 8, 0)).y, 1));
+        gunBarell.transform.position = orthoCamera.ScreenToWorldPoint(new Vector3(width - width / 14, height / 8, 1));
     }
     
 	// Update is called once per frame
@@ -117,7 +117,7 @@ public class ShootControl : MonoBehaviour {
     }
 
     public virtual void shoutReload(){
-		GameObject reload = (GameObject)Instantiate (Resources.Load ("reload"), orthoCamera.ScreenToWorldPoint (new Vector3((new Vector3(Screen.width-5*(Screen.width/25), 0, 0)).x, (new Vector3(0, Screen.height/6f, 0)).y, 1)), Quaternion.identity);
+		GameObject reload = (GameObject)Instantiate (Resources.Load ("reload"), orthoCamera.ScreenToWorldPoint (new Vector3(Screen.width-5*(Screen.width/25), Screen.height/6f, 1)), Quaternion.identity);
 		Destroy (reload, 3);
 		reloadShout.Play();
 	}

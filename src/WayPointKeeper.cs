@@ -95,7 +95,7 @@ public class WayPointKeeper : MonoBehaviour {
                 }
                 // Places the banner about 1/20 of the screen width from the left and 1/12 of the
                 // height from the bottom, one unit in front of the ortho camera.
-                go.transform.position = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerHealth>().orthoCamera.ScreenToWorldPoint(new Vector3(new Vector3(Screen.width / 20f, 0, 0).x, new Vector3(0, Screen.height / 12f, 0).y, 1f));
+                go.transform.position = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerHealth>().orthoCamera.ScreenToWorldPoint(new Vector3(Screen.width / 20f, Screen.height / 12f, 1f));
                 Destroy(go, 6f);
             }
         }
