@@ -33,7 +33,7 @@ public class MovingModel : MonoBehaviour {
 
 			foreach (InstantiatableModel im in instantiatableArray) {
 
-				Transform transf =(Transform) Instantiate (im.prefab, im.position, Quaternion.identity);
+				Transform transf = Instantiate (im.prefab, im.position, Quaternion.identity);
 				transf.GetComponent<ZombieBehavior> ().endPosition = im.endPosition;
 				transf.GetComponent<ZombieBehavior> ().isDownAtStart = im.isDownAtStart;
 				transf.GetComponent<ZombieBehavior> ().dyingTime = im.dyingTime;

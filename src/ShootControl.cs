@@ -148,11 +148,11 @@ public class ShootControl : MonoBehaviour {
         gunReload.Play();
         gameVariables.bullets = gameVariables.MAX_BULLETS;
         //destroy reload gameobj
-        object[] objects = FindObjectsOfType(typeof(GameObject)) as GameObject[];
+        GameObject[] objects = FindObjectsOfType(typeof(GameObject)) as GameObject[];
         for (int i = 0; i < objects.Length; i++)
         {
-				if (((GameObject)objects [i]).name == "reload(Clone)") {
-					Destroy ((GameObject)objects [i]);
+				if (objects [i].name == "reload(Clone)") {
+					Destroy (objects [i]);
 				}
         }
         updateBullets();

@@ -18,7 +18,7 @@ public class Stuff : MonoBehaviour {
 	/// </summary>
 	void getShot () 
 		{
-		        GetComponent<Rigidbody>().velocity = new Vector3 (Random.Range (0f, 3f), Random.Range (3f, 10f), Random.Range (0f, 3f)); ;
+		        GetComponent<Rigidbody>().velocity = new Vector3 (Random.Range (0f, 3f), Random.Range (3f, 10f), Random.Range (0f, 3f));
 				AudioSource sc = GetComponent<AudioSource>();
 				if (null!=sc) sc.Play();
 			}

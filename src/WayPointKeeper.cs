@@ -20,7 +20,7 @@ public class WayPointKeeper : MonoBehaviour {
             {
                 // Route markers may lack a Renderer or Camera; the empty catches absorb the
                 // resulting null access so the loop keeps hiding the rest.
-                mm.GetComponent<Renderer>().enabled = false; ;
+                mm.GetComponent<Renderer>().enabled = false;
             }
             catch (Exception)
             {

@@ -156,7 +156,7 @@ public class ZombieBehavior : MonoBehaviour {
 		health--;
 		if (health <=0) 
 		{
-			anim.SetBool(hash.deadBool, true);;
+			anim.SetBool(hash.deadBool, true);
 			StartCoroutine(die());
 		}
 		else

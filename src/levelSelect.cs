@@ -39,7 +39,7 @@ public class levelSelect : MonoBehaviour, PurchaseInterface {
 		else
 		{
 			// Without a saved choice, level 3 is the default and is stored right away.
-			QualitySettings.SetQualityLevel((3));
+			QualitySettings.SetQualityLevel(3);
 			PlayerPrefs.SetInt("Quality", 3);
 		}
 
