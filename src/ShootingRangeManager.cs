@@ -20,21 +20,21 @@ public class ShootingRangeManager : MonoBehaviour {
 	
 	void spawn()
 	{
-        bool spawn;
+        bool alreadySpawned;
         int randomIndex;
         // This loops as long as the chosen index is in spawned.
         do
         {
-            spawn = false;
+            alreadySpawned = false;
             randomIndex = UnityEngine.Random.Range(0, targets.Length);
 
             foreach (int index in spawned)
                 if (index == randomIndex)
                 {
-                    spawn = true;
+                    alreadySpawned = true;
                     break;
                 }
-        } while (spawn);
+        } while (alreadySpawned);
 		
 		Instantiate (targets[randomIndex]);
 		

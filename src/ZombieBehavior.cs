@@ -74,8 +74,8 @@ public class ZombieBehavior : MonoBehaviour {
             if (go.GetComponent<Collider>() != this.gameObject.GetComponent<Collider>())
                 Physics.IgnoreCollision(go.GetComponent<Collider>(), this.gameObject.GetComponent<Collider>());
         }
-        GameObject playe = GameObject.FindGameObjectWithTag("Player");
-        Physics.IgnoreCollision(playe.GetComponent<Collider>(), this.gameObject.GetComponent<Collider>());
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        Physics.IgnoreCollision(player.GetComponent<Collider>(), this.gameObject.GetComponent<Collider>());
         // The Shooter type only counts as a shooter if a Shooter component is actually present.
         if (GetComponent<ZombieType>().zombieType == ZombieType.Type.Shooter)
         {
