@@ -3,9 +3,6 @@ using UnityEngine;
 
 [System.Serializable]
 public class GuiTextZombie : MonoBehaviour {
-    public GuiTextZombie() {
-    }
-
     /// <summary>
     /// Unity calls this at least once per frame, so labels are redrawn every call.
     /// </summary>
